@@ -128,6 +128,7 @@ public class Generator : MonoBehaviour {
     public GameObject LetterBoxAnimInPF;
 
     public GameObject SFXTriggerPF;
+    public GameObject CollectablePF;
 
     //Tile Data
     private List<TileData> outerTileDatas;
@@ -648,6 +649,10 @@ public class Generator : MonoBehaviour {
                 go.GetComponent<TileDisplay>().setUp(pos, 0, 1.0f, 1.0f);
                 // Triggers keep their collider but are never drawn.
                 go.GetComponent<SpriteRenderer>().enabled = false;
+            }
+            else if (td.tileName == "collectable")
+            {
+                go.GetComponent<Collectable>().setUp(pos);
             }
             else if (td.tileName == "bossCameraTrigger")
             {
@@ -1651,6 +1656,9 @@ public class Generator : MonoBehaviour {
                 break;
             case "bossCameraTrigger":
                 go = GameObject.Instantiate(BossCameraTriggerPF);
+                break;
+            case "collectable":
+                go = GameObject.Instantiate(CollectablePF);
                 break;
             default:
                 break;

@@ -100,7 +100,7 @@ public class GirlFace : MonoBehaviour {
 		else if( newState == State.NORM ){
 			// After 6 s without another state, fidget unless the player is in its normal state.
 			if( _timeSinceChange > 6f ){
-				if( PlayerControl.getState() != PlayerControl.State.NORM ){
+				if( PlayerControl.getState() != PlayerControl.State.ROLL ){
 					figit();
 
 				}

@@ -178,7 +178,7 @@ public class PlayerControl : BasicObject {
 						_gen.createRainSplash(dustPos);
 					}
 					else{
-						_gen.createLandDustPuff(dustPos);
+						_gen.createLandDustPuff(dustPos, 0, false);
 					}
 					playMaterialContactSFX(0.6f);
 				}
