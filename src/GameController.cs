@@ -183,14 +183,15 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Drains the water to the bottom of the level.
+	/// Drains the water to the bottom of the level. Every piece of the water gets the new level;
+	/// the controller piece moves the waterline with it.
 	/// </summary>
 	public void waterSwitchActivated () 
 	{
 		foreach(GameObject go in _gen.water)
 		{
 			WaterControl w = go.GetComponent<WaterControl>();
-			if(w != null && w.controller)
+			if(w != null)
 			{
 				w.setNewWaterLevel(numRows * -0.04f);
 			}
