@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A pressable button. It shows its up sprite, tinted when tint is set, and its over sprite while
-/// the pointer is over it. A press on its collider does what the button's name stands for; presses
-/// are ignored while it is dormant or unavailable.
+/// the pointer is over it. Pressed and released over it, it does what its name stands for, so a drag
+/// that starts on a button can scroll a list instead; presses are ignored while it is dormant or
+/// unavailable.
 /// </summary>
 public class BasicButton : MonoBehaviour 
 {
@@ -17,6 +18,7 @@ public class BasicButton : MonoBehaviour
 
 	private SpriteRenderer _sr;
 	private Collider2D _col;
+	private bool _pressed;
 
 	void Start () 
 	{
@@ -29,6 +31,14 @@ public class BasicButton : MonoBehaviour
 	{
 		_isOver = !dormant && !unavailable && _col.OverlapPoint(InputHandler.touchPos);
 		display();
+		if(_pressed && !InputHandler.touchDown)
+		{
+			_pressed = false;
+			if(_isOver)
+			{
+				press();
+			}
+		}
 	}
 
 	private void display()
@@ -42,11 +52,11 @@ public class BasicButton : MonoBehaviour
 
 	void OnMouseDown () 
 	{
-		if(dormant || unavailable)
-		{
-			return;
-		}
+		_pressed = !dormant && !unavailable;
+	}
 
+	private void press()
+	{
 		GameController gc = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		string n = gameObject.name;
 

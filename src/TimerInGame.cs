@@ -264,7 +264,7 @@ public class TimerInGame : BasicUI
 		//Bomb time
 		if(_curTime > 0f)
 			_curTime -= Time.deltaTime;
-		else if(_curTime < 0f)
+		if(_curTime < 0f)
 			_curTime = 0f;
 
 		//Count down

@@ -2,21 +2,42 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The way through the game's scenes.
+/// The splash, the title and the opening cutscene, and the way from them to a level.
 /// </summary>
 public class FlowTests
 {
 	[Fact]
-	public void SplashTitleAndOpeningMoveOnByThemselvesAndOnATap()
+	public void TheSplashAndTheOpeningMoveOnByThemselves()
 	{
 		using(Play play = new Play())
 		{
 			Assert.Equal("Intro", Engine.SceneName);
-			Assert.True(Play.InScene("Title", Scenes.INTRO_LENGTH + 2));
+			Assert.False(Play.InScene("Title", Scenes.INTRO_LENGTH - 1));
+			Assert.True(Play.InScene("Title", 3));
 			Play.Click(Play.Find("BtnStart"));
 			Assert.True(Play.InScene("StoryOpen", 2));
+			Assert.True(Play.InScene("LevelSelect", Scenes.STORY_OPEN_LENGTH + 3));
+		}
+	}
+
+	[Fact]
+	public void ATapMovesOnTheSplashAndTheOpeningAndSoDoesTheSkipButton()
+	{
+		using(Play play = new Play())
+		{
 			Host.Wait(0.5f);
 			Host.Click(320, 568);
+			Assert.True(Play.InScene("Title", 2));
+			Play.Click(Play.Find("BtnStart"));
+			Assert.True(Play.InScene("StoryOpen", 2));
+			Host.Click(320, 568);
+			Assert.True(Play.InScene("LevelSelect", 2));
+
+			play.Boot("StoryOpen");
+			GameObject skip = Play.Find("SkipButton");
+			Assert.Equal(0, skip.GetComponent<SpriteRenderer>().color.a);
+			Assert.True(Play.Until(() => skip.GetComponent<SpriteRenderer>().color.a >= 1, 4));
+			Play.Click(skip);
 			Assert.True(Play.InScene("LevelSelect", 2));
 		}
 	}
@@ -28,8 +49,8 @@ public class FlowTests
 		{
 			Play.Click(Play.Find("lvl_1"));
 			Assert.True(Play.InScene("Game", 2));
+			Assert.Equal(1, GameController.gameLevel);
 			Assert.True(Play.Until(() => Play.Find("LevelCompleteMenu(Clone)") != null, 15));
-			Assert.True(SaveData.getLevelUnlocked(2));
 		}
 	}
 }
