@@ -279,7 +279,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Transform Find(string n) { return FindChild(n); }
 		public int childCount { get { return _children.Count; } }
 		public Transform GetChild(int i) { return _children[i]; }
 	}

@@ -96,7 +96,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.log(Convert.ToString(message)); }
-		public static void LogError(object message) { Engine.log("ERROR " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 

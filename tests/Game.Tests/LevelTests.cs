@@ -25,6 +25,11 @@ public class LevelTests
 			Assert.Equal(new[] { 1, 2 }, rects.Select(r => r.GetComponent<Tile>().index));
 			Assert.All(rects, r => Assert.Same(Play.Wheel.transform, r.transform.parent));
 			Assert.Equal(4, Play.All("tilePoly").Count);
+
+			// The background tiles on the wheel are flattened into one sprite the wheel's size.
+			Assert.Empty(Play.All("bgTile"));
+			Sprite background = Play.Wheel.transform.FindChild("ElementsBackground").GetComponent<SpriteRenderer>().sprite;
+			Assert.Equal(Play.Wheel.GetComponent<SpriteRenderer>().sprite.rect.width, background.rect.width);
 			Near.Equal(new Vector3(-0.04f, -1.72f, 0), Play.Find("goal").transform.position);
 		}
 	}
