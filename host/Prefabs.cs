@@ -290,6 +290,7 @@ public static class Prefabs
 		BirdControl bc = bird.AddComponent<BirdControl>();
 		bc.sitSprites = show(bird, frames("birdSit", 4, 0.16f, 0.16f));
 		bc.flySprites = frames("birdFly", 4, 0.16f, 0.16f);
+		bird.AddComponent<BasicAnim>().sprites = bc.sitSprites;
 		GameObject crabGo = add("CrabPF", make("crab", 0.16f, 0.16f));
 		CrabControl cc = crabGo.AddComponent<CrabControl>();
 		cc.idleSprites = show(crabGo, frames("crabIdle", 4, 0.16f, 0.16f));

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A bird. One placed in a level sits and caws now and then; one made by Generator.addFlyingBird
-/// starts just off the view and flies across it with a flap, then is gone.
+/// starts just off the view and flies across it with a flap, then is gone. The BasicAnim beside it
+/// plays the sitting or flying frames.
 /// </summary>
 public class BirdControl : BasicObject 
 {
@@ -10,21 +11,10 @@ public class BirdControl : BasicObject
 	public Sprite[] flySprites;
 	public float flySpeed = 1.2f;
 
-	private Sprite[] _curSprites;
-	private int _index;
-	private int fps = 15;
-	private float _fGap;
-	private float _t;
 	private int _dir;
 	private bool _flying;
 	private bool _seen;
 	private float _cawWait = 3f;
-
-	void Start () 
-	{
-		_fGap = 1f / fps;
-		_t = _fGap;
-	}
 
 	/// <summary>
 	/// A sitting bird is placed by its top-left corner and faces dir; a flying one starts at pos and
@@ -34,8 +24,9 @@ public class BirdControl : BasicObject
 	{
 		_dir = dir;
 		_flying = flying;
-		_curSprites = flying ? flySprites : sitSprites;
-		_sr.sprite = _curSprites[0];
+		Sprite[] sprites = flying ? flySprites : sitSprites;
+		GetComponent<BasicAnim>().sprites = sprites;
+		_sr.sprite = sprites[0];
 		_curPos = pos;
 		if(!flying)
 		{
@@ -57,7 +48,6 @@ public class BirdControl : BasicObject
 
 	void Update () 
 	{
-		frameDisplay();
 		if(_flying)
 		{
 			_curPos.x -= _dir * flySpeed * Time.deltaTime;
@@ -78,26 +68,6 @@ public class BirdControl : BasicObject
 				_cawWait = Utils.randomDistribution(3, 8);
 				SoundManager.PlaySFX(SoundManager.SFXTypes.caw, 0.3f, Utils.varyPitch(), false, true);
 			}
-		}
-	}
-
-	private void frameDisplay()
-	{
-		bool changeSprite = false;
-		_t -= Time.deltaTime;
-		while(_t < 0)
-		{
-			_t += _fGap;
-			_index++;
-			changeSprite = true;
-		}
-		if(_index >= _curSprites.Length)
-		{
-			_index = 0;
-		}
-		if(changeSprite)
-		{
-			_sr.sprite = _curSprites[_index];
 		}
 	}
 }

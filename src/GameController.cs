@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Runs the game from the object tagged "GameController", beside the Generator: it loads levels and
@@ -237,7 +238,7 @@ public class GameController : MonoBehaviour
 		resetObjects(_gen.obsticals);
 	}
 
-	private void resetObjects (System.Collections.Generic.List<GameObject> list) 
+	private void resetObjects (List<GameObject> list) 
 	{
 		foreach(GameObject go in list)
 		{
