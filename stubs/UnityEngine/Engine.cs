@@ -388,7 +388,7 @@ namespace UnityEngine
 				bool engine = t.Assembly == typeof(Engine).Assembly;
 				foreach(FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || (!engine && !f.IsPublic)) continue;
+					if(f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || (!engine && !f.IsPublic)) continue;
 					if(serialisable(f.FieldType)) f.SetValue(target, remap(f.GetValue(source), map));
 				}
 			}
