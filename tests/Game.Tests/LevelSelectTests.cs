@@ -57,12 +57,15 @@ public class LevelSelectTests
 			SpriteRenderer number = one.transform.GetChild(0).GetComponent<SpriteRenderer>();
 			Color red = new Color32(164, 0, 67, 255);
 			Assert.Equal(red, number.color);
+			Assert.Equal(red, one.GetComponent<SpriteRenderer>().color);
+			Assert.Equal(Color.white, two.GetComponent<SpriteRenderer>().color);
 			Vector2 p = Play.Screen(one.transform.position);
 			Engine.SetMouse(p.x, p.y, false);
 			Host.Frames(2);
 			Assert.True(one.GetComponent<BasicButton>()._isOver);
 			Assert.Equal(gold, number.color);
 			Assert.Equal("levelButtonOver_1", one.GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal(Color.white, one.GetComponent<SpriteRenderer>().color);
 			Engine.SetMouse(p.x, p.y + 300, false);
 			Host.Frames(2);
 			Assert.Equal(red, number.color);
