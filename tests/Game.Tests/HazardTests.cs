@@ -65,7 +65,12 @@ public class HazardTests
 			Assert.True(Play.Controller.checkpointReached);
 			Assert.True(Play.Until(() => Play.Player != null, 8));
 			Near.Equal(Play.Find("checkpoint").transform.position, Play.Player.transform.position);
-			Near.Equal(new Vector3(0, 0.8f, 0), Play.Player.transform.position);
+			Near.Equal(new Vector3(0, 1.2f, 0), Play.Player.transform.position);
+
+			// From the checkpoint, as from the start, a quarter turn brings the player to the exit.
+			Play.TurnWheelQuarter();
+			Assert.True(Play.Until(() => Play.Controller.state == Play.Controller.GAME_OVER, 6));
+			Assert.Null(Play.Find("playerDeath(Clone)"));
 		}
 	}
 }
