@@ -69,6 +69,8 @@ public class GameController : MonoBehaviour
 	private GameObject _skipMenu;
 	private float _levelTime;
 	private Award _levelAward;
+	private float _birdWait;
+	private float _lightningWait;
 
 	void Awake () 
 	{
@@ -77,6 +79,40 @@ public class GameController : MonoBehaviour
 		Camera cam = Camera.main;
 		screenHeight = cam.orthographicSize * 2f;
 		screenWidth = screenHeight * cam.aspect;
+	}
+
+	/// <summary>
+	/// While a level is played, a bird flies across now and then, and in the rain lightning flashes.
+	/// </summary>
+	void Update () 
+	{
+		if(isPaused || state != IN_GAME)
+		{
+			return;
+		}
+		if(waitOver(ref _birdWait))
+		{
+			_gen.addFlyingBird();
+		}
+		if(isRaining && waitOver(ref _lightningWait))
+		{
+			_gen.addLightning();
+		}
+	}
+
+	/// <summary>
+	/// Counts a wait down by the frame's play; once it runs out, a fresh wait of 8 to 20 seconds
+	/// starts and true is returned.
+	/// </summary>
+	private bool waitOver (ref float wait) 
+	{
+		wait -= Time.deltaTime;
+		if(wait > 0)
+		{
+			return false;
+		}
+		wait = Utils.randomDistribution(8, 20);
+		return true;
 	}
 
 	//---------------
@@ -111,6 +147,8 @@ public class GameController : MonoBehaviour
 			addToCamera(TutorialPF);
 		}
 		SoundAmbiance.startInGameBg(isRaining);
+		_birdWait = Utils.randomDistribution(8, 20);
+		_lightningWait = Utils.randomDistribution(8, 20);
 		state = IN_GAME;
 		startGameFlag = true;
 	}
@@ -333,6 +371,16 @@ public class GameController : MonoBehaviour
 		{
 			SaveData.setLevelUnlocked(gameLevel + 1);
 		}
+		grantAwardAchievements();
+		_gen.addExitAnim(t);
+	}
+
+	/// <summary>
+	/// The achievements for cups, after the level's result is saved: first cup, first gold, halfway,
+	/// all cups and all gold.
+	/// </summary>
+	private void grantAwardAchievements () 
+	{
 		if(_levelAward != Award.NONE)
 		{
 			Achievements.achievementHandler(Achievements.id_startofthecollection);
@@ -360,7 +408,6 @@ public class GameController : MonoBehaviour
 		{
 			Achievements.achievementHandler(Achievements.id_midastouch);
 		}
-		_gen.addExitAnim(t);
 	}
 
 	/// <summary>
@@ -400,6 +447,7 @@ public class GameController : MonoBehaviour
 		bossComplete = true;
 		gameComplete = true;
 		saveResult();
+		grantAwardAchievements();
 		SaveData.setGameComplete();
 		Achievements.achievementHandler(Achievements.id_reunited);
 		addTransition("StoryEnd", true, true);

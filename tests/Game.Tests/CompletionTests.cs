@@ -81,6 +81,16 @@ public class CompletionTests
 			Assert.True(Play.Until(() => Play.Controller.state == Play.Controller.GAME_OVER, 4));
 			Assert.Equal(new[] { "allgold" }, GameServices.reportedAchievements.Select(a => a.Split('.').Last()));
 		}
+
+		// The boss level, finished last with gold on every other, is counted too.
+		using(Play play = new Play("LevelSelect"))
+		{
+			for(int i = 1; i < 40; i++) SaveData.setLevelAward(i, GameController.Award.GOLD);
+			play.PlayLevel(40);
+			Assert.True(Play.InScene("StoryEnd", 8));
+			Assert.Equal(new[] { "firstcup", "firstgold", "halfway", "alltrophies", "allgold", "gamecomplete" },
+				GameServices.reportedAchievements.Select(a => a.Split('.').Last()));
+		}
 	}
 
 	[Fact]

@@ -162,4 +162,23 @@ public class ObstacleTests
 			Assert.True(Play.Until(() => flying == null, 6));
 		}
 	}
+
+	[Fact]
+	public void WhileALevelIsPlayedBirdsFlyAcrossAndInTheRainLightningFlashes()
+	{
+		using(Play play = new Play("LevelSelect"))
+		{
+			// Turned aside at the start, the player misses the exit and the level stays in play.
+			play.PlayLevel(30);
+			Play.TurnWheelQuarter();
+			bool bird = false, lightning = false;
+			Play.Until(() => (bird |= Play.Find("bird(Clone)") != null) & (lightning |= Play.Find("lightning(Clone)") != null), 20);
+			Assert.True(bird && lightning);
+
+			play.PlayLevel(22);
+			Play.TurnWheelQuarter();
+			Assert.False(Play.Until(() => Play.Find("lightning(Clone)") != null, 20));
+			Assert.NotNull(Play.Controller.GetPlayer());
+		}
+	}
 }
