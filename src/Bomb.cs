@@ -124,8 +124,8 @@ public class Bomb : BasicObject
         {
             var dist = Utils.distance (transform.position, _pt.position);
 
-            // radius holds the value set for the last wheel GetWheel examined.
-            if (dist > radius)
+            // The wheel it rides sets the radius, with the same 0.2 margin as for attaching.
+            if (dist > _pt.GetComponent <WheelControl>().radius + 0.2f)
             {
                 _pt = null;
                 _inTunnel = true;
@@ -150,6 +150,7 @@ public class Bomb : BasicObject
                 if (_inTunnel)
                 {
                     blowUp ();
+                    return;
                 }
                 else
                 {

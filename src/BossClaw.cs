@@ -76,8 +76,12 @@ public class BossClaw : MonoBehaviour
 	{
 		if (coll.gameObject.tag == "Bomb")
 		{
-			// The claw's parent must carry a WheelControl; a bomb hit unlocks that wheel.
-			this.transform.parent.gameObject.GetComponent<WheelControl>().unlockWheel();
+			// A bomb hit unlocks the claw's wheel. A falling claw has left its wheel, which the hit
+			// that made it fall has unlocked already.
+			if (this.transform.parent != null)
+			{
+				this.transform.parent.gameObject.GetComponent<WheelControl>().unlockWheel();
+			}
 			coll.gameObject.GetComponent<Bomb>().blowUp();
 			setState(State.HIT);
 			SoundManager.PlaySFX(SoundManager.SFXTypes.boss_hit, 0.7f, Utils.varyPitch(), false, false);

@@ -26,7 +26,7 @@ public class CrossTurner : MonoBehaviour {
 
   public void setUp (Vector3 pos, int dir, int spriteIndex) {
     _dir = dir;
-    _angle = transform.localRotation.z;
+    _angle = transform.localRotation.eulerAngles.z;
     _size = new Vector2(0,0);
     // This list includes this object's own Transform, so only children tagged "Part" are measured.
     Transform[] allChildren = gameObject.GetComponentsInChildren<Transform>();

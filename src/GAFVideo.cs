@@ -46,7 +46,7 @@ public class GAFVideo : MonoBehaviour
 		{
 			//If movie has loaded, and we haven't called play
 			//call play
-			if(gafMovie.isLoaded && !_isPlaying)
+			if(gafMovie.isLoaded && !_isPlaying && !_hasPlayed)
 			{
 				gafMovie.play();
 				_isPlaying = true;
@@ -62,7 +62,7 @@ public class GAFVideo : MonoBehaviour
 		{
 			//If movie has loaded, and we haven't called play
 			//call play
-			if(gafBakedMovie.isLoaded && !_isPlaying)
+			if(gafBakedMovie.isLoaded && !_isPlaying && !_hasPlayed)
 			{
 				gafBakedMovie.play();
 				_isPlaying = true;
@@ -78,9 +78,9 @@ public class GAFVideo : MonoBehaviour
 		//We finished playing the video
 		if(nextScene)
 		{
-			// Cleared so the next Update replays the still-loaded clip rather than calling proceed
-			// again each frame.
+			// The clip is not played again, and proceed is called once.
 			_isPlaying = false;
+			_hasPlayed = true;
 			proceedToNextScene();
 		}
 	} //--------------

@@ -59,9 +59,8 @@ public class GirlDeathControl : MonoBehaviour {
 		
 		_numFrames = sprites.Length;
 		
-		// This is the quaternion z component, not an Euler angle, so the spin starts from a small
-		// value rather than the visual angle.
-		_rot = t.rotation.z;
+		// The spin starts from the angle the player had.
+		_rot = t.rotation.eulerAngles.z;
 
 		_gc = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		SoundManager.PlaySFX( SoundManager.SFXTypes.die, 1f, 1f, false, false );
@@ -144,8 +143,9 @@ public class GirlDeathControl : MonoBehaviour {
 		bool changeSpriteFlag = false;
 		
 		_t -=  Time.deltaTime;
-		// A long frame can advance several sprite frames at once, keeping playback at 15 fps.
-		while( _t < 0f){
+		// A long frame can advance several sprite frames at once, keeping playback at 15 fps, but
+		// stops on frame 15 until moveManager has reset the wheel.
+		while( _t < 0f && _index != 15 ){
 			_t += _fGap;
 			_index++;
 			changeSpriteFlag = true;

@@ -270,10 +270,6 @@ public class PlayerControl : BasicObject {
 
 			//play sounds for first entry
 			if(!_inWater){
-				// The gasp cooldown only ticks down on frames spent above the waterline.
-				if(_gaspGap > 0){
-					_gaspGap -= Time.deltaTime;
-				}
 				Vector3 vel = _rd.velocity;
 				//play sound and splash, being careful not to do it repeatedly if the player is bouncing around
 				//_ENTRY SPLASH
@@ -312,6 +308,10 @@ public class PlayerControl : BasicObject {
 		}
 		else{
 			_inWater = false;
+			// The gasp cooldown only ticks down on frames spent above the waterline.
+			if(_gaspGap > 0){
+				_gaspGap -= Time.deltaTime;
+			}
 			// Restores only when lowered, leaving any higher gravity scale as it is.
 			if(_rd.gravityScale < _gravityScale) _rd.gravityScale = _gravityScale;
 

@@ -104,7 +104,7 @@ public class TileDetection : MonoBehaviour {
 	void OnCollisionExit2D(Collision2D coll) {
 		if (coll.gameObject.tag == "Player") {
 			if (this.gameObject.tag == "MakeInvincible") {
-				_pc.invincible = true;
+				_pc.invincible = false;
 			} else if (this.gameObject.tag == "OppTurn") {
 				coll.transform.parent = _gc.getCurrentWheel().transform;
 			}

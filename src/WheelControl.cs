@@ -82,6 +82,7 @@ public class WheelControl : BasicObject {
 			return;
 		}
 		if(_beenPaused){
+			_beenPaused = false;
 			if(_sfxLooping){
 				SoundManager.PlaySFX(SoundManager.SFXTypes.winch_loop, 0.8f, 1f, true);
 			}
@@ -283,7 +284,7 @@ public class WheelControl : BasicObject {
 			{ prev += 360; }
 			for(int i=0; i<numFingers; i++)
 			{
-				Vector3 tapPoint = Input.GetTouch(i).position;
+				Vector3 tapPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
 				float newAngle = Utils.degrees(new Vector2(transform.position.x, transform.position.y), 
 				                               new Vector2(tapPoint.x, tapPoint.y));
 				float newDiff = newAngle - lastAngle;
@@ -355,11 +356,11 @@ public class WheelControl : BasicObject {
 		if(angle < 0){
 			angle += 360;
 		}
-		// Folds the angle into the 0 to 45 range so one sprite cycle repeats eight times per turn.
-		while(angle > 45){
+		// Folds the angle into the 0 to 45 range, 45 excluded, so one sprite cycle repeats eight
+		// times per turn.
+		while(angle >= 45){
 			angle -= 45;
 		}
-		// An angle of exactly 45 would index one past the last sprite.
 		int index = Mathf.FloorToInt(angle / winchSpriteSpacer);
 		_sr.sprite = winchSprites[index];
 	}

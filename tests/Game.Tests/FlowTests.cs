@@ -1,3 +1,4 @@
+using GAF.Core;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,11 @@ public class FlowTests
 		{
 			Assert.Equal("Intro", Engine.SceneName);
 			Assert.False(Play.InScene("Title", Scenes.INTRO_LENGTH - 1));
+			// The clip plays once; at its end it is not started again.
+			GAFMovieClip clip = Play.Find("RalnozoIntro").GetComponent<GAFMovieClip>();
+			Assert.True(Play.Until(() => !clip.isPlaying(), 2));
+			Host.Frames(1);
+			Assert.False(clip.isPlaying());
 			Assert.True(Play.InScene("Title", 3));
 			Play.Click(Play.Find("BtnStart"));
 			Assert.True(Play.InScene("StoryOpen", 2));

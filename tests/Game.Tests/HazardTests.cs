@@ -52,6 +52,15 @@ public class HazardTests
 			Assert.True(Play.Until(() => Play.Player != null, 8));
 			Near.Equal(new Vector3(0, 1.44f, 0), Play.Player.transform.position);
 			Assert.Null(Play.Find("playerDeath(Clone)"));
+
+			// A slow frame that steps the death past its frame 15 still brings the player back.
+			Assert.True(Play.Died(8));
+			SpriteRenderer death = Play.Find("playerDeath(Clone)").GetComponent<SpriteRenderer>();
+			Assert.True(Play.Until(() => death.sprite.name == "playerDeath_14", 2));
+			Engine.FrameTime = 0.2f;
+			Engine.Step();
+			Engine.FrameTime = 1f / 60f;
+			Assert.True(Play.Until(() => Play.Player != null, 8));
 		}
 	}
 
