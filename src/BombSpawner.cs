@@ -127,6 +127,8 @@ public class BombSpawner : BasicObject
 			_t += _fGap;
 			_spriteIndex++;
 			change = true;
+			// Frames 11 and 16 have their own action, so the catch-up stops on them.
+			if (_spriteIndex == 11 || _spriteIndex == 16) break;
 		}
 
 		if (_spriteIndex >= sprites.Length)

@@ -87,7 +87,7 @@ public class CameraControl : MonoBehaviour
                 _targetObject = null;
 
             _target = new Vector3 (v2.x, v2.y, -10);
-            _m.move (transform.position, _target, true, speed = 6, 0.001f);
+            _m.move (transform.position, _target, true, speed, 0.001f);
         }
     }
 

@@ -30,7 +30,7 @@ public class DeathTriangle : MonoBehaviour
 		_vy = vels.y;
 		
 		Quaternion q = Quaternion.Euler (0,0,angle);
-		
+		transform.rotation = q;
 	}
 
 	void Update () 

@@ -1036,9 +1036,9 @@ public class Generator : MonoBehaviour {
                 //water base extends to bottom of the screen for all central water positions
                 if (go.name != "dormantWater")
                 {
-                    // Central water fills downward to the bottom. The y scale is 16 + numCols -
-                    // (row - 1). For example, 40 columns at row 21 give 16 + 40 - 20 = 36.
-                    seaScale.y = 16 + (_gc.numCols - (seaBasePos.y - 1));
+                    // Central water fills downward to the bottom. The y scale is 16 + numRows -
+                    // (row - 1). For example, 60 rows at row 21 give 16 + 60 - 20 = 56.
+                    seaScale.y = 16 + (_gc.numRows - (seaBasePos.y - 1));
                 }
                 else
                 {
@@ -1364,10 +1364,10 @@ public class Generator : MonoBehaviour {
         //increments of whole pixels up to be safe
         width = maxX - minX;
         height = maxY - minY;
-        // The shadow rect is not doubled, unlike the foreground rect above. The resulting sprite
-        // is offset 0.05 down and to the left.
-        normRect.width = Mathf.Floor(width* 100);
-        normRect.height = Mathf.Floor(height* 100);
+        // Centred on the origin like the foreground rect above, so doubled too. The resulting
+        // sprite is offset 0.05 down and to the left.
+        normRect.width = Mathf.Floor(width* 100) * 2;
+        normRect.height = Mathf.Floor(height* 100) * 2;
         if (normRect.width > 0 && normRect.height > 0)
         {
             Sprite sprite = Snapshot.GetSprite(wheelPos, normRect, normRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ShadowStatic"), true);

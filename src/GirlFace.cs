@@ -82,8 +82,9 @@ public class GirlFace : MonoBehaviour {
 		if( newState == State.TUCKOUT ){
 			_oneShot = true;
 			_curSprites = tuckOutAnim;
-			// Reverses the index so a tuck-out started mid tuck-in begins at the mirrored frame.
-			_index = _curSprites.Length - _index;
+			// Reverses the index so a tuck-out started mid tuck-in begins at the mirrored frame, or at
+			// frame 0 when the tuck-in has gone further than the tuck-out's length.
+			_index = Mathf.Max(0, _curSprites.Length - _index);
 
 
 			playBoySFX( newState );
@@ -102,6 +103,7 @@ public class GirlFace : MonoBehaviour {
 			if( _timeSinceChange > 6f ){
 				if( PlayerControl.getState() != PlayerControl.State.ROLL ){
 					figit();
+					return;
 
 				}
 

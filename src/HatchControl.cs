@@ -47,7 +47,7 @@ public class HatchControl : BasicObject {
 		// Stops on the last frame, never reading past the end.
 		if( _index >= sprites.Length){
 			_animComplete = true;
-			changeSpriteFlag = false;
+			_index = sprites.Length - 1;
 		}
 		if( changeSpriteFlag ){
 			_sr.sprite = sprites[_index];

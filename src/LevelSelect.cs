@@ -56,9 +56,8 @@ public class LevelSelect : MonoBehaviour
 
 		GameController.levelShared = false;
 		
-		// Integer division: Screen.height/100 drops the remainder, so at 1136 pixels this is 11,
-		// not 11.36, before dividing by screenHeight.
-		r = Screen.height/100 /_gc.screenHeight;
+		// Pixels per world unit, in hundreds: 1136 pixels over a screen 5.68 units high give 2.
+		r = Screen.height/100f /_gc.screenHeight;
 		_gc.hasSponge = false;
 		_gc.isRaining = false;
 		_gc.nightime = false;

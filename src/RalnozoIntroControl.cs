@@ -120,8 +120,8 @@ public class RalnozoIntroControl : MonoBehaviour
             }
             else
             {
-                // 100 seconds is a value past the last cue, so nothing more plays.
-                _targetTime = 100;
+                // No time is past this, so nothing more plays.
+                _targetTime = Mathf.Infinity;
             }
         }
     }

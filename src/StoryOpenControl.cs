@@ -47,8 +47,8 @@ public class StoryOpenControl : MonoBehaviour
 		addSFXtoList(SoundManager.SFXTypes.caw, 4.5f, 0.7f, 1f);
 		addSFXtoList(SoundManager.SFXTypes.splash, 4.9f, 0.1f, 1f);
 		addSFXtoList(SoundManager.SFXTypes.caw, 5.3f, 0.6f, 1f);
-		addSFXtoList(SoundManager.SFXTypes.caw, 5.9f, 0.4f, 1f);
 		addSFXtoList(SoundManager.SFXTypes.caw, 5.4f, 0.3f, 1f);
+		addSFXtoList(SoundManager.SFXTypes.caw, 5.9f, 0.4f, 1f);
 		addSFXtoList(SoundManager.SFXTypes.rise, 6.5f, 0.3f, 1f);
 		addSFXtoList(SoundManager.SFXTypes.splash, 7.1f, 0.1f, 1f);
 		addSFXtoList(SoundManager.SFXTypes.metalExtend, 7.2f, 0.2f, 1f);

@@ -197,7 +197,7 @@ public class Tile : BasicObject {
 		pp.x -= 0.04f;
 		pp.y += 0.04f;
 		float div = 360 / num;
-		for(float i = 0; i <= 360; i += div) {
+		for(float i = 0; i < 360; i += div) {
 			Vector3 offset = Utils.vectorFromAngle( i, _halfWidth + 0.04f);
 			offset += pp;
 			GameObject go = GameObject.Instantiate( gen.TileSpikePF);  
@@ -225,7 +225,7 @@ public class Tile : BasicObject {
 		}
 		Vector3 pp = transform.position;
 		float div = 360 / num;
-		for(float i = 0; i <= 360; i += div) {
+		for(float i = 0; i < 360; i += div) {
 			Vector3 offset = Utils.vectorFromAngle( i, _halfWidth - 0.04f);
 			offset += pp;
 

@@ -19,8 +19,8 @@ public class WaterControl : BasicObject {
 		// Static flag: any WaterControl lowering moves every instance, and the last one started
 		// resets it.
 		lowering = false;
-		curY = _curPos.y;
 		_curPos = transform.position;
+		curY = _curPos.y;
 	}
 	
 	// Update is called once per frame

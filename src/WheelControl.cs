@@ -279,9 +279,9 @@ public class WheelControl : BasicObject {
 			_touchStart = false;
 			float prev = _angle - lastAngle;
 			if(prev < -180)
-			{ prev -= 360; }
-			else if(prev > 180)
 			{ prev += 360; }
+			else if(prev > 180)
+			{ prev -= 360; }
 			for(int i=0; i<numFingers; i++)
 			{
 				Vector3 tapPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
@@ -289,9 +289,9 @@ public class WheelControl : BasicObject {
 				                               new Vector2(tapPoint.x, tapPoint.y));
 				float newDiff = newAngle - lastAngle;
 				if(newDiff < -180)
-				{ newDiff -= 360; }
-				else if(newDiff > 180)
 				{ newDiff += 360; }
+				else if(newDiff > 180)
+				{ newDiff -= 360; }
 				if(Mathf.Abs(newDiff) < Mathf.Abs(prev)){
 					_angle = newAngle;
 				}
@@ -346,7 +346,7 @@ public class WheelControl : BasicObject {
 		}
 		lastAngle = _angle;
 		// Turning more than 50 degrees on level 1 dismisses the tutorial.
-		if(GameController.gameLevel == 1 && Mathf.Abs(_angle) > 50){
+		if(GameController.gameLevel == 1 && Mathf.Abs(_rot) > 50){
 			_gc._removeTutorial = true;
 		}
 	}

@@ -33,6 +33,7 @@ public class XMLManager : MonoBehaviour {
 			}else{
 				localXML = false;
 			}
+			www.Dispose();
 		}else{ localXML = false;}
 
 		if(!localXML) {

@@ -91,6 +91,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return true; } }
+		public void Dispose() { }
 	}
 
 	public static class Debug
