@@ -49,22 +49,22 @@ public class Achievements : MonoBehaviour {
 	public static int id_nevergiveup = 8;
 	public static int id_batheinglory = 9;
 	public static int id_perfectrun = 10;
-	public static bool bool_1 = false;
-	public static bool bool_2 = false;
-	public static bool bool_3 = false;
-	public static bool bool_4 = false;
-	public static bool bool_5 = false;
-	public static bool bool_6 = false;
-	public static bool bool_7 = false;
-	public static bool bool_8 = false;
-	public static bool bool_9 = false;
-	public static bool bool_10 = false;
+	public static bool unlocked_reunited = false;
+	public static bool unlocked_noturningback = false;
+	public static bool unlocked_startofthecollection = false;
+	public static bool unlocked_goldentouch = false;
+	public static bool unlocked_alltrophies = false;
+	public static bool unlocked_midastouch = false;
+	public static bool unlocked_thehardway = false;
+	public static bool unlocked_nevergiveup = false;
+	public static bool unlocked_batheinglory = false;
+	public static bool unlocked_perfectrun = false;
 	/// <summary>
-	/// The array copies the bool values, so the bool_n fields never reflect unlocks.
+	/// The array copies the bool values, so the unlocked_ fields never reflect unlocks.
 	/// </summary>
-	private static bool[] _unlocks = {bool_1, bool_2, bool_3, 
-		bool_4, bool_5, bool_6,
-		bool_7, bool_8, bool_9, bool_10};
+	private static bool[] _unlocks = {unlocked_reunited, unlocked_noturningback, unlocked_startofthecollection, 
+		unlocked_goldentouch, unlocked_alltrophies, unlocked_midastouch,
+		unlocked_thehardway, unlocked_nevergiveup, unlocked_batheinglory, unlocked_perfectrun};
 
 	private static int _numBugs = 0;
 	private static int _numRopes = 0;

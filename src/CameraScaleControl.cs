@@ -11,9 +11,9 @@ public class CameraScaleControl : MonoBehaviour {
 
 	void Awake(){
 		refRatio = 1.775f;
-		float connedScreenW = (float)Screen.width;
-		float connedScreenH = (float)Screen.height;
-		ratio = connedScreenH / connedScreenW;
+		float screenW = (float)Screen.width;
+		float screenH = (float)Screen.height;
+		ratio = screenH / screenW;
 		_size = 2.84f;
 
 		// At the reference 1.775 height-to-width ratio the size is 2.84; a taller screen gets a

@@ -1196,16 +1196,15 @@ public class Generator : MonoBehaviour {
 
             // The camera's z is kept, while x and y are centred on the wheel, so each snapshot
             // frames exactly the wheel's sprite rect.
-            Vector3 wheelPos3 = Camera.main.transform.position;
-            Vector3 wheelPos = wheel.transform.position;
-            wheelPos3.x = wheel.transform.position.x;
-            wheelPos3.y = wheel.transform.position.y;
+            Vector3 wheelPos = Camera.main.transform.position;
+            wheelPos.x = wheel.transform.position.x;
+            wheelPos.y = wheel.transform.position.y;
 
             Sprite wheelSprite = wheel.GetComponent<SpriteRenderer>().sprite;
 
             Rect wheelRect = wheelSprite.rect;
-            Sprite foreGroundSprite = Snapshot.GetSprite(wheelPos3, wheelRect, wheelRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("Foreground"), true);
-            Sprite shadowGroundSprite = Snapshot.GetSprite(wheelPos3, wheelRect, wheelRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ShadowDynamic"), true);
+            Sprite foreGroundSprite = Snapshot.GetSprite(wheelPos, wheelRect, wheelRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("Foreground"), true);
+            Sprite shadowGroundSprite = Snapshot.GetSprite(wheelPos, wheelRect, wheelRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ShadowDynamic"), true);
             GameObject groundGo = new GameObject("Foreground");
             groundGo.transform.localPosition = wheel.transform.position;
             SpriteRenderer groundSr = groundGo.AddComponent<SpriteRenderer>();
@@ -1222,7 +1221,7 @@ public class Generator : MonoBehaviour {
             shadowOSM.setUp(wheel.transform,0.05f,0.05f);
 
             //add background elements warped with the wheel
-            Sprite bgSprite = Snapshot.GetSprite(wheelPos3, wheelRect, wheelRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ElementsBackground"), true);
+            Sprite bgSprite = Snapshot.GetSprite(wheelPos, wheelRect, wheelRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ElementsBackground"), true);
             GameObject bgGo = new GameObject("ElementsBackground");
             bgGo.transform.localPosition = wheel.transform.position;
             SpriteRenderer bgSr = bgGo.AddComponent<SpriteRenderer>();
@@ -1259,9 +1258,9 @@ public class Generator : MonoBehaviour {
     private void flattenStaticTiles()
     {
         int i = 0;
-        Vector3 wheelPos = Camera.main.transform.position;
-        wheelPos.x = 0.0f;
-        wheelPos.y = 0.0f;
+        Vector3 capturePos = Camera.main.transform.position;
+        capturePos.x = 0.0f;
+        capturePos.y = 0.0f;
 
         // Only objects tagged during the parenting pass (off-wheel foreground) are merged here.
         GameObject[] gos = GameObject.FindGameObjectsWithTag("DisplayStatic");
@@ -1309,7 +1308,7 @@ public class Generator : MonoBehaviour {
         // When nothing was found the rect is zero and no sprite is made.
         if (normRect.width > 0 && normRect.height > 0)
         {
-            Sprite sprite = Snapshot.GetSprite(wheelPos, normRect, normRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ForegroundStatic"), true);
+            Sprite sprite = Snapshot.GetSprite(capturePos, normRect, normRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ForegroundStatic"), true);
             GameObject go = new GameObject("ForegroundStatic");
             SpriteRenderer sr = go.AddComponent<SpriteRenderer>();
             sr.sortingLayerName = "Foreground";
@@ -1370,7 +1369,7 @@ public class Generator : MonoBehaviour {
         normRect.height = Mathf.Floor(height* 100) * 2;
         if (normRect.width > 0 && normRect.height > 0)
         {
-            Sprite sprite = Snapshot.GetSprite(wheelPos, normRect, normRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ShadowStatic"), true);
+            Sprite sprite = Snapshot.GetSprite(capturePos, normRect, normRect, new Vector2(0.5f, 0.5f), 100, Snapshot.StringToCullingMask("ShadowStatic"), true);
             GameObject shadowGo = new GameObject("ShadowStatic");
             shadowGo.transform.position = new Vector3(-0.05f,-0.05f,0.0f);
             SpriteRenderer shadowSr = shadowGo.AddComponent<SpriteRenderer>();
@@ -1674,8 +1673,8 @@ public class Generator : MonoBehaviour {
 
         GameObject leftClaw = GameObject.Instantiate(BossClawLeftPF);
         leftClaw.GetComponent<BossClaw>().setUp("leftClaw",this, _gc);
-        GameObject rightCalw = GameObject.Instantiate(BossClawRightPF);
-        rightCalw.GetComponent<BossClaw>().setUp("rightClaw",this, _gc);
+        GameObject rightClaw = GameObject.Instantiate(BossClawRightPF);
+        rightClaw.GetComponent<BossClaw>().setUp("rightClaw",this, _gc);
         for (int i = 0; i < wheels.Count; i++)
         {
             GameObject wheel = wheels[i];
@@ -1684,15 +1683,15 @@ public class Generator : MonoBehaviour {
             {
                 leftClaw.transform.parent = wheel.transform;
             }
-            d = Utils.distance(rightCalw.transform.position, wheel.transform.position);
+            d = Utils.distance(rightClaw.transform.position, wheel.transform.position);
             if (d <= wheel.GetComponent<WheelControl>().radius)
             {
-                rightCalw.transform.parent = wheel.transform;
+                rightClaw.transform.parent = wheel.transform;
             }
         }
 
         GameObject boss = GameObject.Instantiate(BossBodyPF);
-        boss.GetComponent<BossControl>().setUp(this, _gc, leftClaw.GetComponent<BossClaw>(), rightCalw.GetComponent<BossClaw>());
+        boss.GetComponent<BossControl>().setUp(this, _gc, leftClaw.GetComponent<BossClaw>(), rightClaw.GetComponent<BossClaw>());
     }
 
     //used if an exit door is present

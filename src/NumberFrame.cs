@@ -18,12 +18,12 @@ public class NumberFrame : MonoBehaviour
 		_sr = GetComponent("SpriteRenderer") as SpriteRenderer;
 	}
 	
-	float _temp;
+	float _clampTime;
 	Vector3 _ls;
 	
 	void Start () 
 	{
-		_temp = 2f;		
+		_clampTime = 2f;		
 		_ls = transform.localScale;
 	}
 	
@@ -51,7 +51,7 @@ public class NumberFrame : MonoBehaviour
 	void Update () 
 	{
 		// For two seconds after Start, any scale above 1 is reset to 1.
-		if( _temp > 0 )
+		if( _clampTime > 0 )
 		{
 			if( _ls.x > 1 || _ls.y > 1 )
 			{
@@ -60,7 +60,7 @@ public class NumberFrame : MonoBehaviour
 				transform.localScale = _ls;
 			}	
 			
-			_temp -= Time.deltaTime;
+			_clampTime -= Time.deltaTime;
 		}
 	}
 	

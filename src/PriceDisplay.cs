@@ -56,15 +56,15 @@ void setUp(Vector2 pos)
 
 void setDigits()
 {
-    string rm = GameController.premiumPrice;
+    string price = GameController.premiumPrice;
     
     float startPosX = 0;
     float spacer = 0.02f;
     
-    for(int i = 0; i < rm.Length ; i++)
+    for(int i = 0; i < price.Length ; i++)
     {
         // A space draws nothing but still adds the spacer below, so it becomes a gap.
-        if( rm[i] == ' ' )
+        if( price[i] == ' ' )
         {
             //skip and apply spacer
         }
@@ -72,7 +72,7 @@ void setDigits()
         {
             GameObject go;
             
-            char c = rm[i];
+            char c = price[i];
                 
             if( charIsNumber(c))
             {

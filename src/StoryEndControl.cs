@@ -11,7 +11,7 @@ public class StoryEndControl : MonoBehaviour
 	float _targetTime;
     bool _isTouched;
 	float _timeAdjust;
-    bool _musicPlaying;
+    bool _rainStopped;
     bool _inTransition;
 
     /// <summary>
@@ -34,7 +34,7 @@ public class StoryEndControl : MonoBehaviour
         SoundManager.PlaySFX(SoundManager.SFXTypes.waves_storm_loop, 1, 1, true);
         SoundManager.PlaySFX(SoundManager.SFXTypes.rain_loop, 0.9f, 1, true);
         _index = 0;
-        _musicPlaying = false;
+        _rainStopped = false;
 
         // Times are seconds since the scene loaded. The scheduler walks the list in order, so the
         // times must not decrease, or later events wait behind an earlier one.
@@ -153,9 +153,9 @@ public class StoryEndControl : MonoBehaviour
         // later step.
         if (Time.timeSinceLevelLoad + _timeAdjust > 69.0f)
         {
-            if (!_musicPlaying)
+            if (!_rainStopped)
             {
-                _musicPlaying = true;
+                _rainStopped = true;
                 SoundManager.stopSFX(SoundManager.SFXTypes.rain_loop);
             }
         }

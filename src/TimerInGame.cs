@@ -219,30 +219,30 @@ public class TimerInGame : BasicUI
 		{
 			_secs = sec;
 
-			//Break down into 10's and 100's
+			//Break down into 10's and 1's
 			int tens_sec = 0;
-			int huns_sec = 0;
+			int units_sec = 0;
 
 			//Sec is only 1 digit
 			string s = sec.ToString();
 			// For 7 seconds, s is "7" so the tens digit stays 0; for 42, tens is 4 and units 2.
 			if(s.Length < 2)
 			{
-				huns_sec = sec;
+				units_sec = sec;
 			}else{ //Sec is 2 digits
 
 				char c = s[0];
 				tens_sec = int.Parse(c.ToString());
 				c = s[1];
-				huns_sec = int.Parse(c.ToString());
+				units_sec = int.Parse(c.ToString());
 			}
 
 			//Show
 			NumberFrame ts = _digits[1].GetComponent<NumberFrame>();
-			NumberFrame hs = _digits[2].GetComponent<NumberFrame>();
+			NumberFrame us = _digits[2].GetComponent<NumberFrame>();
 
 			ts.show(tens_sec);
-			hs.show(huns_sec);
+			us.show(units_sec);
 
 
 		}//--- End if.

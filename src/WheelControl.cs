@@ -277,11 +277,11 @@ public class WheelControl : BasicObject {
 		// followed, so the wheel does not jump between fingers.
 		if(numFingers > 1){
 			_touchStart = false;
-			float prev = _angle - lastAngle;
-			if(prev < -180)
-			{ prev += 360; }
-			else if(prev > 180)
-			{ prev -= 360; }
+			float touchDiff = _angle - lastAngle;
+			if(touchDiff < -180)
+			{ touchDiff += 360; }
+			else if(touchDiff > 180)
+			{ touchDiff -= 360; }
 			for(int i=0; i<numFingers; i++)
 			{
 				Vector3 tapPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
@@ -292,7 +292,7 @@ public class WheelControl : BasicObject {
 				{ newDiff += 360; }
 				else if(newDiff > 180)
 				{ newDiff -= 360; }
-				if(Mathf.Abs(newDiff) < Mathf.Abs(prev)){
+				if(Mathf.Abs(newDiff) < Mathf.Abs(touchDiff)){
 					_angle = newAngle;
 				}
 			}

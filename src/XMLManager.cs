@@ -79,13 +79,13 @@ public class XMLManager : MonoBehaviour {
 					TileData tileData = new TileData();
 					
 					//check for expanded info
-					string[] newIndex = tileXMLString.Split("_"[0]);
+					string[] tileParts = tileXMLString.Split("_"[0]);
 					
 					int spriteIndex = 0;
-					if(newIndex.Length > 1){
+					if(tileParts.Length > 1){
 						// "3X2" gives sprite 3 and an angle of -180. Any other rotation code
 						// leaves the default angle.
-						string[] t = newIndex[1].Split("X"[0]);
+						string[] t = tileParts[1].Split("X"[0]);
 						if(t.Length > 1) {
 							spriteIndex = int.Parse(t[0]);
 							if(t[1] == "1"){
@@ -96,13 +96,13 @@ public class XMLManager : MonoBehaviour {
 								tileData.angle = 90.0f;
 							}
 						}else{
-							spriteIndex = int.Parse(newIndex[1]);
+							spriteIndex = int.Parse(tileParts[1]);
 						}
 					}
 
 					// "np$tileCorner" gives the name tileCorner and scale (-1,1). An unknown
 					// prefix leaves the default scale.
-					string[] scaleArray = newIndex[0].Split("$"[0]);
+					string[] scaleArray = tileParts[0].Split("$"[0]);
 
 					if(scaleArray.Length > 1) {
 						tileData.tileName = scaleArray[1];
@@ -119,7 +119,7 @@ public class XMLManager : MonoBehaviour {
 
 						}
 					}else{
-						tileData.tileName = newIndex[0];
+						tileData.tileName = tileParts[0];
 					}
 					
 					//store the tile index number
