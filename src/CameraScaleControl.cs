@@ -11,8 +11,8 @@ public class CameraScaleControl : MonoBehaviour {
 
 	void Awake(){
 		refRatio = 1.775f;
-		float screenW = (float)Screen.width;
-		float screenH = (float)Screen.height;
+		float screenW = Screen.width;
+		float screenH = Screen.height;
 		ratio = screenH / screenW;
 		_size = 2.84f;
 

@@ -24,7 +24,7 @@ public class DynamicColliderCircle : BasicObject
 		float startAngle = _startAngle;
 		int itIn = 32;
 		// Always 32 steps, so a 0 to 360 range gives 11.25 degrees per step.
-		float gap = (_endAngle - _startAngle)/(float)itIn;
+		float gap = (_endAngle - _startAngle)/itIn;
 		while(startAngle <= _endAngle)
 		{
 			_verticies.Add(Utils.vectorFromAngle(startAngle, radius));

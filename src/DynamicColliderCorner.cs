@@ -29,7 +29,7 @@ public class DynamicColliderCorner : DynamicColliderBasic
 		float startAngle = 0;
 		int itIn = 32;
 		// 33 circle points at 11.25 degrees, indices 0 to 32 covering 0 to 360.
-		float gap = 360.0f/(float)itIn;
+		float gap = 360.0f/itIn;
 		while(startAngle <= 360)
 		{
 			// Objects named "axe" use a circle of 0.43 times the width.

@@ -30,7 +30,7 @@ public class DynamicColliderCurve : DynamicColliderBasic
 		
 		float startAngle = 0;
 		int itIn = 32;
-		float gap = 360.0f/(float)itIn;
+		float gap = 360.0f/itIn;
 		while(startAngle <= 360)
 		{
 			// The radius is trimmed by 0.08 from the sprite width.

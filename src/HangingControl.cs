@@ -14,7 +14,7 @@ public class HangingControl : BasicObject {
 	// Use this for initialization
 	void Start () {
 		if( transform.parent != null ){
-			_wc = transform.parent.gameObject.GetComponent<WheelControl>() as WheelControl;
+			_wc = transform.parent.gameObject.GetComponent<WheelControl>();
 		}
 		
 

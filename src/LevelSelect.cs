@@ -168,7 +168,7 @@ public class LevelSelect : MonoBehaviour
 	
 	void CreateVideoButton(int i)
 	{
-		GameObject go = (GameObject) Instantiate(VideoButtonPF);
+		GameObject go = Instantiate(VideoButtonPF);
 		go.name = "BtnVideo_" + i;
 		
 		go.GetComponent<BasicButton>().tint = true;
@@ -193,7 +193,7 @@ public class LevelSelect : MonoBehaviour
 	
 	void CreateLevelButton(int i)
 	{
-		GameObject go = (GameObject) Instantiate(LevelButtonPF);
+		GameObject go = Instantiate(LevelButtonPF);
 		go.name = "lvl_" + i;
 		
 		LevelSelectButtonDisplay lsbd=  go.GetComponent<LevelSelectButtonDisplay>();

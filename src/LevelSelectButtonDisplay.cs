@@ -114,7 +114,7 @@ public class LevelSelectButtonDisplay : MonoBehaviour
 		
 		for(int j = 0; j < length; j++)
 		{
-			GameObject go = (GameObject) Instantiate (DigitPF);
+			GameObject go = Instantiate (DigitPF);
 			
 			NumberFrame nf = go.GetComponent<NumberFrame>();
 			
@@ -154,7 +154,7 @@ public class LevelSelectButtonDisplay : MonoBehaviour
 	{
 		float levelTime = GameController.GetLevelTime(_lvl);
 		
-		GameObject go = (GameObject) Instantiate(ClockPF);
+		GameObject go = Instantiate(ClockPF);
 		
 		go.GetComponent<ClockControl>().setUp(levelTime, GameController.GetLevelAward(_lvl) );
 		
@@ -200,7 +200,7 @@ public class LevelSelectButtonDisplay : MonoBehaviour
 	//CUP stuff:
 	void addGoldCup()
 	{
-		GameObject go = (GameObject) Instantiate (smallCupGoldPF);
+		GameObject go = Instantiate (smallCupGoldPF);
 		
 		go.transform.parent = gameObject.transform;
 		
@@ -212,7 +212,7 @@ public class LevelSelectButtonDisplay : MonoBehaviour
 	}
 	void addSilverCup()
 	{
-		GameObject go = (GameObject) Instantiate (smallCupSilverPF);
+		GameObject go = Instantiate (smallCupSilverPF);
 		
 		go.transform.parent = gameObject.transform;
 		
@@ -224,7 +224,7 @@ public class LevelSelectButtonDisplay : MonoBehaviour
 	}
 	void addBronzeCup()
 	{
-		GameObject go = (GameObject) Instantiate (smallCupBronzePF);
+		GameObject go = Instantiate (smallCupBronzePF);
 		
 		go.transform.parent = gameObject.transform;
 		

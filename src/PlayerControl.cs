@@ -57,13 +57,13 @@ public class PlayerControl : BasicObject {
 		_sr.enabled = false;
 		invincible = false;
 
-		_headBG = (GameObject)Instantiate(HeadPF);
+		_headBG = Instantiate(HeadPF);
 		_headBG.transform.parent = gameObject.transform;
 		_headBG.GetComponent<GirlPart>().setUp(new Vector3(0,0,0));
-		_face = (GameObject)Instantiate(FacePF);
+		_face = Instantiate(FacePF);
 		_face.transform.parent = gameObject.transform;
 		_face.GetComponent<GirlPart>().setUp(new Vector3(0,0,0));
-		_body = (GameObject)Instantiate(BodyPF);
+		_body = Instantiate(BodyPF);
 		_body.transform.parent = gameObject.transform;
 		_body.GetComponent<GirlPart>().setUp(new Vector3(0,-0.1f,0));
 

@@ -76,7 +76,7 @@ void setDigits()
                 
             if( charIsNumber(c))
             {
-                go = (GameObject) Instantiate (DigitPF);
+                go = Instantiate (DigitPF);
                
                 NumberFrame nf = go.GetComponent<NumberFrame>();
                     
@@ -87,7 +87,7 @@ void setDigits()
             }
             else
             {
-                go = (GameObject) Instantiate (CharPF);
+                go = Instantiate (CharPF);
                 
                 LetterFrame lf = go.GetComponent<LetterFrame>();
                 

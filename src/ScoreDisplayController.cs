@@ -61,7 +61,7 @@ public class ScoreDisplayController : MonoBehaviour
 			
 			Vector3 pos = new Vector3(Xpos,0,0);
 			
-			GameObject go = (GameObject) Instantiate(digitPF);
+			GameObject go = Instantiate(digitPF);
 			
 			go.transform.parent = gameObject.transform;
 			

@@ -20,7 +20,7 @@ public class TileDisplayAnimControl : MonoBehaviour {
 		_sr = gameObject.GetComponent<SpriteRenderer>();
 		_td = gameObject.GetComponent<TileDisplay>();
 		// fps must be above zero, otherwise the frame gap is infinite.
-		_fGap = 1f/(float)fps;
+		_fGap = 1f/fps;
 		_t =_fGap;
 	}
 	

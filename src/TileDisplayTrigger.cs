@@ -21,7 +21,7 @@ public class TileDisplayTrigger : BasicObject {
 	// Use this for initialization
 	void Start () {
 		_gc = GameObject.FindWithTag("GameController").GetComponent<GameController>();
-		_fGap = 1f/(float)fps;
+		_fGap = 1f/fps;
 		_t =_fGap;
 		// With canTrigger false, Update starts a play-through every frame, so the animation runs
 		// continuously.

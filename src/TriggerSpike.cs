@@ -28,7 +28,7 @@ public class TriggerSpike : BasicObject {
 		active = false;
 		expose = false;
 		_gc = GameObject.FindWithTag("GameController").GetComponent<GameController>();
-		_fGap = 1.0f/(float)fps;
+		_fGap = 1.0f/fps;
 		_t = _fGap;
 		_index = 0;
 		_sr.sprite = sprites[_index];

@@ -17,7 +17,7 @@ public class TutorialControl : BasicUI
 		_sr.enabled = false;
 		_index = 0;
 		// At 15 fps this is about 0.067 seconds per frame; fps of 0 would make it infinite.
-		_fGap = 1f/(float)fps; //Time between frames (determines animation speed)
+		_fGap = 1f/fps; //Time between frames (determines animation speed)
 		_t = _fGap; //Sprite timer
 	}
 

@@ -52,7 +52,7 @@ public class WheelControl : BasicObject {
 		_reseting = false;
 		// Each winch sprite covers an equal slice of a 45-degree cycle, e.g. 9 sprites gives 5
 		// degrees each.
-		winchSpriteSpacer = 45.0f/(float)winchSprites.Length;
+		winchSpriteSpacer = 45.0f/winchSprites.Length;
 		if(GameController.bossLevel){
 			_locked = true;
 		}
@@ -63,7 +63,7 @@ public class WheelControl : BasicObject {
 		_curPos = pos;
 		transform.position = _curPos;
 		//create the hinge/anchor
-		_anchor = Instantiate(AnchorPF) as GameObject;
+		_anchor = Instantiate(AnchorPF);
 		gameObject.GetComponent<HingeJoint2D>().connectedBody = _anchor.GetComponent<Rigidbody2D>();
 		_sr.sprite = sprites[spriteIndex];
 		// Sprite index 7 marks the winch variant.

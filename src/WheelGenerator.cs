@@ -21,7 +21,7 @@ public class WheelGenerator : BasicObject {
 	void Start () {
 		_active = false;
 		_index = 0;
-		_fGap = 1.0f/(float)fps;
+		_fGap = 1.0f/fps;
 		_t = _fGap;
 		_sr.sprite = sprites[_index];
 	}
