@@ -76,8 +76,7 @@ public class Achievements : MonoBehaviour {
 
 		// Loads saved unlock states; this only works if this component exists in the scene.
 		for(int i=0; i<_unlocks.Length; i++){
-			int val = SaveData.isAchievementUnlocked(_names[i]);			
-			if(val == 1){
+			if(SaveData.isAchievementUnlocked(_names[i]) == 1){
 				_unlocks[i] = true;
 			}
 		}

@@ -44,7 +44,6 @@ public class Bomb : BasicObject
         translateStartPosition ();
         _curPos = transform.position;
 
-        var bp = transform.localPosition;
         createBG ();
     }
 
@@ -165,8 +164,7 @@ public class Bomb : BasicObject
     {
         _gen.addExplosion (transform.position);
 
-        var camObj = Camera.main.GetComponent <CameraControl>();
-        camObj.shakeCameraExplosion ();
+        Camera.main.GetComponent <CameraControl>().shakeCameraExplosion ();
         // The spawner is told to queue the next bomb after this one is destroyed.
         if (_fromSpawner)
         {

@@ -69,8 +69,7 @@ public class CrossTurner : MonoBehaviour {
   private void rotateWithVelocity() {
 		// At 30 degrees per second, a full turn takes 12 s. The sign of _dir sets the direction.
 		_angle -= _dir*_rotVel * Time.deltaTime;
-		Quaternion rotation = Quaternion.Euler(0.0f, 0.0f, _angle);
-		transform.localRotation = rotation;
+		transform.localRotation = Quaternion.Euler(0.0f, 0.0f, _angle);
     }
 
 }

@@ -29,8 +29,7 @@ public class DeathTriangle : MonoBehaviour
 		_vx = vels.x;
 		_vy = vels.y;
 		
-		Quaternion q = Quaternion.Euler (0,0,angle);
-		transform.rotation = q;
+		transform.rotation = Quaternion.Euler (0,0,angle);
 	}
 
 	void Update () 

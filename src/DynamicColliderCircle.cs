@@ -40,9 +40,8 @@ public class DynamicColliderCircle : BasicObject
 			startAngle -= gap;
 		}
 
-		Vector2 zeroV = _verticies[0];
 		// Repeats the first point so the edge loop closes.
-		_verticies.Add(zeroV);
+		_verticies.Add(_verticies[0]);
 		_col.points = _verticies.ToArray();
 	}
 	

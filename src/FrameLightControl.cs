@@ -39,8 +39,7 @@ public class FrameLightControl : BasicObject
 			rot += 90;
 		}
 		
-		Quaternion q = Quaternion.Euler(0,0,rot);
-		transform.rotation = q;
+		transform.rotation = Quaternion.Euler(0,0,rot);
 	}
 	
 	

@@ -212,10 +212,6 @@ public class Generator : MonoBehaviour {
             // Grid size shared with the controller. getPosition and every index-to-coordinate
             // conversion below depend on numCols and numRows being set first.
             _gc.gridCount = numCols * numRows;
-
-            // One grid cell is 0.08 world units, so a 40-column level is 3.2 units wide.
-            float screenWidth = numCols * 0.08f;
-            float screenHeight = numRows * 0.08f;
         }
 
         //Iterate over the child nodes(one for each item type)
@@ -834,8 +830,7 @@ public class Generator : MonoBehaviour {
                             DynamicColliderCircle c3 = go.AddComponent<DynamicColliderCircle>();
                             c3.setUp(50.0f, 130.0f, true);
                             c3.radius = 1.6f;
-                            float df = 45.0f;
-                            createExitDoor(pos, df);
+                            createExitDoor(pos, 45.0f);
                             break;
                         case 9:
                             start = -130.0f;
@@ -843,8 +838,7 @@ public class Generator : MonoBehaviour {
                             DynamicColliderCircle c2 = go.AddComponent<DynamicColliderCircle>();
                             c2.setUp(140.0f, 220.0f, true);
                             c2.radius = 1.6f;
-                            float ind = 135.0f;
-                            createExitDoor(pos, ind);
+                            createExitDoor(pos, 135.0f);
                             addHatch(pos, -135.0f);
                             break;
                         case 10:
@@ -853,8 +847,7 @@ public class Generator : MonoBehaviour {
                             DynamicColliderCircle c4 = go.AddComponent<DynamicColliderCircle>();
                             c4.setUp(-40.0f, 40.0f, true);
                             c4.radius = 1.6f;
-                            float de = -45.0f;
-                            createExitDoor(pos, de);
+                            createExitDoor(pos, -45.0f);
                             addHatch(pos, -45.0f);
                             break;
                         case 11:
@@ -863,8 +856,7 @@ public class Generator : MonoBehaviour {
                             DynamicColliderCircle c5 = go.AddComponent<DynamicColliderCircle>();
                             c5.setUp(-220.0f, -50.0f, true);
                             c5.radius = 1.6f;
-                            float dk = 135.0f;
-                            createExitDoor(pos, dk);
+                            createExitDoor(pos, 135.0f);
                             addHatch(pos, -45.0f);
                             break;
                         case 12:
@@ -873,8 +865,7 @@ public class Generator : MonoBehaviour {
                             DynamicColliderCircle c6 = go.AddComponent<DynamicColliderCircle>();
                             c6.setUp(50.0f, 220.0f, true);
                             c6.radius = 1.6f;
-                            float cDk = 45.0f;
-                            createExitDoor(pos, cDk);
+                            createExitDoor(pos, 45.0f);
                             addHatch(pos, -135.0f);
                             break;
                         case 13:
@@ -883,8 +874,7 @@ public class Generator : MonoBehaviour {
                             DynamicColliderCircle c7 = go.AddComponent<DynamicColliderCircle>();
                             c7.setUp(95.0f, 265.0f, true);
                             c7.radius = 1.6f;
-                            float x = 90.0f;
-                            createExitDoor(pos, x);
+                            createExitDoor(pos, 90.0f);
                             addHatch(pos, -90.0f);
                             break;
                         default:
@@ -899,8 +889,7 @@ public class Generator : MonoBehaviour {
                     outerCircles.Add(go);
 
                     //for entrances add the door
-                    float a0 = start - 5.0f;
-                    createExitDoor(pos, a0);
+                    createExitDoor(pos, start - 5.0f);
 
                     //inner spikes are implemented with a different dataset
                     for (j = 0; j < extrasTileDatas.Count; j++)

@@ -240,8 +240,7 @@ public class GirlFace : MonoBehaviour {
 
 
 	private void figit(){
-		int num = Utils.randomDistribution(0, 10);
-		if( num > 5 ){
+		if( Utils.randomDistribution(0, 10) > 5 ){
 			setState( State.LOOK );
 			playBoySFX( State.LOOK );
 		}

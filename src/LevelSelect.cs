@@ -363,14 +363,10 @@ public class LevelSelect : MonoBehaviour
 	//sets camera movement to snap to a particular btn/lvl
 	void SetTargetY(int lvl)
 	{
-		float ty = 0;
-		
 		// lvl is a list index, valid only from 0 to _btns.Count-1.
 		GameObject go = _btns[lvl];
 		
-		ty = go.transform.position.y;
-		
-		_targetY = ty;
+		_targetY = go.transform.position.y;
 	}
 	
 	void positionCamAtTarget()

@@ -203,11 +203,9 @@ public class PlayerControl : BasicObject {
 			}
 
 			if(Mathf.Abs (angleVel) < 5 && Mathf.Abs (veloc.x) < 0.1f && Mathf.Abs (veloc.y) < 0.1f){
-				Quaternion r = _face.transform.rotation;
-				float cur = r.z;
 				// Uses the raw quaternion z, not an angle; |z| near 1 means the face is turned
 				// close to upside down.
-				if(Mathf.Abs(cur) < 0.98f){
+				if(Mathf.Abs(_face.transform.rotation.z) < 0.98f){
 					// Must stay still for more than 0.3 s of accumulated time; the timer does not
 					// advance in water.
 					if(_canStand > 0.3f){

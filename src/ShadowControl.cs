@@ -35,9 +35,7 @@ public class ShadowControl : MonoBehaviour {
 		float py = s.bounds.size.y * s.pixelsPerUnit;
 		p.x = p.x/px;
 		p.y = p.y/py;
-		Rect r = s.textureRect;
-		Sprite newSprite = Sprite.Create(t, r, p);
-		this._sr.sprite = newSprite;
+		this._sr.sprite = Sprite.Create(t, s.textureRect, p);
 
 		//Assign pos, rotation scale
 		transform.position = _refObj.position;

@@ -28,8 +28,7 @@ public class SwitchControl : BasicObject {
 		_sr.sprite = sprites[_index];
 
 		if(rot != 0){
-			Quaternion finalR = Quaternion.Euler(0, 0, rot);
-			transform.rotation = finalR;
+			transform.rotation = Quaternion.Euler(0, 0, rot);
 		}
 
 		translateStartPosition();

@@ -349,7 +349,6 @@ public class Tile : BasicObject {
 		_localLimitMin.y -= (transform.parent.position.y);
 		_localLimitMax.y -= (transform.parent.position.y);
 
-		float rightBound = _curPos.x + _halfWidth;
 		if (_startPos.x == _endPos.x && _startPos.y == _endPos.y) {
 			_loopedMovement = true;
 		} else {

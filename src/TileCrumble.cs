@@ -87,8 +87,7 @@ public class TileCrumble : BasicObject
 			_sr.enabled = false;
 			this.gameObject.GetComponent<DynamicColliderBox> ().disable ();
 			//particles
-			Vector3 pos = this.transform.position;
-			_gen.createParticles(_type, pos, this.transform.eulerAngles.z, this.transform.parent);
+			_gen.createParticles(_type, this.transform.position, this.transform.eulerAngles.z, this.transform.parent);
 		}
 
 		if (changeFrames) {
@@ -103,8 +102,7 @@ public class TileCrumble : BasicObject
 		_sr.sprite = sprites [_ftd];
 
 		if(angle != 0) {
-			Quaternion newRot = Quaternion.Euler (0f, 0f, angle);
-			transform.rotation = newRot;
+			transform.rotation = Quaternion.Euler (0f, 0f, angle);
 		}
 
 		translateStartPosition ();

@@ -39,8 +39,7 @@ public class TileDisplay : BasicObject
 			scaleY(yScale);
 		}
 		if(rot != 0){
-			Quaternion temp = Quaternion.Euler( 0, 0, rot);
-			transform.rotation = temp;
+			transform.rotation = Quaternion.Euler( 0, 0, rot);
 		}
 	}
 
@@ -61,8 +60,7 @@ public class TileDisplay : BasicObject
 
 	
 	protected void getSpriteSize(){
-		Sprite tempSprite = _sr.sprite;
-		Vector3 tempVec = tempSprite.bounds.size;
+		Vector3 tempVec = _sr.sprite.bounds.size;
 		base.width = tempVec.x;
 		base.height = tempVec.y;
 		_halfWidth = width * 0.5f;

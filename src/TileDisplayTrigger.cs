@@ -47,8 +47,7 @@ public class TileDisplayTrigger : BasicObject {
 			scaleY(yScale);
 		}
 		if(rot != 0){
-			Quaternion temp = Quaternion.Euler( 0, 0, rot);
-			transform.rotation = temp;
+			transform.rotation = Quaternion.Euler( 0, 0, rot);
 		}
 	}
 	
@@ -66,8 +65,7 @@ public class TileDisplayTrigger : BasicObject {
 	
 	
 	protected void getSpriteSize(){
-		Sprite tempSprite = _sr.sprite;
-		Vector3 tempVec = tempSprite.bounds.size;
+		Vector3 tempVec = _sr.sprite.bounds.size;
 		base.width = tempVec.x;
 		base.height = tempVec.y;
 		_halfWidth = width * 0.5f;

@@ -9,38 +9,32 @@ public class TimeStamp : MonoBehaviour {
 	
 	//full Year
 	public static int getYear(){
-		DateTime now = DateTime.Now;
-		return now.Year;
+		return DateTime.Now.Year;
 	}
 	
 	//the X month in the year
 	public static int getMonth(){
-		DateTime now = DateTime.Now;
-		return now.Month;
+		return DateTime.Now.Month;
 	}
 	
 	//the X day of the month
 	public static int getDay(){
-		DateTime now = DateTime.Now;
-		return now.Day;
+		return DateTime.Now.Day;
 	}
 	
 	//the X hour of the day
 	public static int getHour(){
-		DateTime now = DateTime.Now;
-		return now.Hour;
+		return DateTime.Now.Hour;
 	}
 
 	//The X second
 	public static int getSecond(){
-		DateTime now = DateTime.Now;
-		return now.Second;
+		return DateTime.Now.Second;
 	}
 
 	//the X day of the year
 	public static int getDayOfYear(){
-		DateTime now = DateTime.Now;
-		return now.DayOfYear;
+		return DateTime.Now.DayOfYear;
 	}
 
 }

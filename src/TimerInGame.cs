@@ -116,10 +116,7 @@ public class TimerInGame : BasicUI
 		//Get the camera edge
 		Vector3 cEdge = Camera.main.ViewportToWorldPoint(new Vector3(0f, 1f, 0f)); //<--Top left of screen
 		//Adjust it a little for a margin
-		float x = cEdge.x;
-		float y = cEdge.y;
-		//...fini
-		Vector3 pos = new Vector3(x+_margin.x,y-_margin.y, 0f);
+		Vector3 pos = new Vector3(cEdge.x+_margin.x,cEdge.y-_margin.y, 0f);
 
 		//Apply
 		transform.position = pos;

@@ -23,8 +23,7 @@ public class TutorialControl : BasicUI
 
 	void Start()
 	{
-		GameObject g = GameObject.FindWithTag("GameController");
-		_gc = g.GetComponent<GameController>();
+		_gc = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		_gc._removeTutorial = false;
 
 	} //---------------------

@@ -49,8 +49,7 @@ public class WheelGenerator : BasicObject {
 	
 	
 	protected void getSpriteSize(){
-		Sprite tempSprite = _sr.sprite;
-		Vector3 tempVec = tempSprite.bounds.size;
+		Vector3 tempVec = _sr.sprite.bounds.size;
 		base.width = tempVec.x;
 		base.height = tempVec.y;
 		_halfWidth = width * 0.5f;
