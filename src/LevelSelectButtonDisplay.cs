@@ -136,7 +136,7 @@ public class LevelSelectButtonDisplay : MonoBehaviour
 			
 			if( _canTint)
 			{
-				go.GetComponent<SpriteRenderer>().color = new Color32(164,0,67,255); //A4 0
+				go.GetComponent<SpriteRenderer>().color = _normColour;
 			}
 
 			// The next digit starts after this sprite's width plus a 0.03 gap.

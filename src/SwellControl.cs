@@ -26,7 +26,7 @@ public class SwellControl : MonoBehaviour {
 		_sr = gameObject.GetComponent<SpriteRenderer>();
 		_t = gameObject.GetComponent<Tile>();
 
-		_swell = 0.2f;
+		_swell = _min;
 		_animateBounce = false;
 		_isPhysical = false;
 		_t.active = false;
